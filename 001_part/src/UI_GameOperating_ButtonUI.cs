@@ -1,0 +1,71 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Button control scheme: aim and fire buttons, plus dragging on this panel to turn the view.
+/// </summary>
+public class UI_GameOperating_ButtonUI : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+{
+    public GUI_Button aimButton;
+    public GUI_Button fireButton;
+    private Vector2 inputPosition;
+    private Vector2 rotateSpeed;
+    private bool isDrag;
+
+    void Start()
+    {
+        aimButton.SetNewListener(aimButton_OnClick);
+        fireButton.SetNewListener(fireButton_OnClick);
+    }
+
+    void Update()
+    {
+        if(isDrag)
+        {
+            // The last drag delta is applied every frame while dragging, so the view keeps turning
+            // while the finger rests until the next drag event.
+            Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.RotateView(rotateSpeed);
+        }
+    }
+
+    public void OnBeginDrag(PointerEventData eventData)
+    {
+        Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.StartRotateView();
+        inputPosition = eventData.position;
+        isDrag = true;
+    }
+
+    public void OnDrag(PointerEventData eventData)
+    {
+        // Half the pointer movement since the last drag event, in pixels.
+        rotateSpeed = (eventData.position - inputPosition) * 0.5f;
+        inputPosition = eventData.position;
+    }
+
+    public void OnEndDrag(PointerEventData eventData)
+    {
+        isDrag = false;
+    }
+
+    void aimButton_OnClick(GameObject go)
+    {
+        if(Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Wait)
+        {
+            Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.Aim();
+            Debug.Log("Aim");
+        }
+        // Not an else: after Aim() the status may already be Aim, and then the same tap cancels
+        // it.
+        if (Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim)
+        {
+            Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.CancelAim();
+            Debug.Log("CancelAim");
+        }
+    }
+
+    void fireButton_OnClick(GameObject go)
+    {
+        Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.Fire();
+        Debug.Log("Fire");
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Acme.Merchant
+{
+    [Serializable]
+    public class Price
+    {
+        public Valuable[] Currency;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Acme.Merchant
+{
+    public class StoreProvider
+    {
+        
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace Acme.Merchant
+{
+    [Serializable]
+    public class StoreSettings 
+    {
+        public int StartCurrency = 100;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Acme.Merchant
+{
+    public class TradeSignal
+    {
+
+    }
+}

@@ -1,0 +1,6 @@
+namespace Acme.Utils
+{
+    public class CrashHandler
+    {
+    }
+}

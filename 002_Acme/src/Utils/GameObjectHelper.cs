@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Acme.Utils
+{
+    public static class GameObjectHelper
+    {
+        public static void Add(this GameObject parent, GameObject children)
+        {
+            var trans = children.transform;
+            trans.parent = parent.transform;
+            trans.localPosition = Vector3.zero;
+            trans.localRotation = Quaternion.identity;
+            trans.localScale = Vector3.one;
+            children.layer = parent.layer;
+        }
+    }
+}
