@@ -1,0 +1,20 @@
+// Stand-in for Unity IAP: a product's id and type.
+namespace UnityEngine.Purchasing
+{
+    public class ProductDefinition
+    {
+        internal ProductDefinition(string id, ProductType type)
+        {
+            this.id = id;
+            this.type = type;
+        }
+
+        public string id { get; private set; }
+        public ProductType type { get; private set; }
+
+        public string storeSpecificId
+        {
+            get { return id; }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity IAP: a validated receipt.
+namespace UnityEngine.Purchasing.Security
+{
+    public interface IPurchaseReceipt
+    {
+        string productID { get; }
+    }
+}

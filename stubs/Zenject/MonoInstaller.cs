@@ -1,0 +1,13 @@
+// Stand-in for Zenject's MonoInstaller: a scene component that adds bindings to the injected container.
+using UnityEngine;
+
+namespace Zenject
+{
+    public abstract class MonoInstaller : MonoBehaviour
+    {
+        [Inject]
+        protected DiContainer Container { get; set; }
+
+        public abstract void InstallBindings();
+    }
+}
