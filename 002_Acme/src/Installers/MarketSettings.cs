@@ -1,3 +1,4 @@
+using Acme.Cloud.DataService;
 using Acme.Market;
 using Acme.Merchant;
 using Zenject;
@@ -30,6 +31,13 @@ namespace Installers
             Container.BindInstance(_products);
             Container.BindInstance(_subscribtions);
             Container.BindInstance(_purchases);
+            Container.BindInterfacesAndSelfTo<PlayerPrefsDataService>().AsSingle();
+            Container.BindInterfacesAndSelfTo<DynamicProducts>().AsSingle();
+            Container.BindInterfacesAndSelfTo<DynamicPurchases>().AsSingle();
+            Container.BindInterfacesAndSelfTo<MerchantInventory>().AsSingle();
+            Container.BindInterfacesAndSelfTo<MerchantController>().AsSingle();
+            Container.BindInterfacesAndSelfTo<UnityIapProvider>().AsSingle();
+            Container.BindInterfacesAndSelfTo<MarketController>().AsSingle();
         }
     }
 }

@@ -112,9 +112,9 @@ namespace Acme.Localization
 
             while (true)
             {
-                var id = StringUtils.Random(24);
+                var id = StringRandom.Get(24);
                 if (++attempt > 100)
-                    id = StringUtils.Random(32);
+                    id = StringRandom.Get(32);
                 if (FindById(id) == null)
                     return id;
             }

@@ -5,6 +5,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Acme.Merchant;
+using Product = UnityEngine.Purchasing.Product;
 
 namespace Acme.Market
 {

@@ -1,0 +1,8 @@
+namespace Acme.Localization.Enums
+{
+    public enum Language
+    {
+        English,
+        Russian
+    }
+}

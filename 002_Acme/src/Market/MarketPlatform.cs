@@ -1,0 +1,7 @@
+namespace Acme.Market
+{
+    public enum MarketPlatform
+    {
+        Android
+    }
+}

@@ -1,0 +1,7 @@
+namespace Acme.Merchant
+{
+    public interface IGet<T>
+    {
+        T Get(string uid);
+    }
+}

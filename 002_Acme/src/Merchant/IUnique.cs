@@ -1,0 +1,7 @@
+namespace Acme.Merchant
+{
+    public interface IUnique
+    {
+        string Uid { get; }
+    }
+}
