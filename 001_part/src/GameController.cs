@@ -1,6 +1,5 @@
 using System;
 using Advertising.Enums;
-using Core;
 using DefaultNamespace;
 using Zenject;
 using UnityEngine;
@@ -501,9 +500,7 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
                     }
 
 
-                    // roundCount is never negative, so this is true on the first settled round and
-                    // the battle ends there.
-                    if (gamingData.roundCount >= 0 || HavePlayerWin())
+                    if (gamingData.roundCount >= 2 || HavePlayerWin())
                     {
                         SetPlayerWin();
                         SetStatus(GameStatus.LevelComplete);

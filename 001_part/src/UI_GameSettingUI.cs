@@ -1,7 +1,6 @@
 using Acme.Localization.Interfaces;
 using DefaultNamespace;
 using Plugins.Extensions.Acme.Localization.Controllers;
-using Plugins.Extensions.Acme.Localization.Languages;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;

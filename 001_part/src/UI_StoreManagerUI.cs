@@ -1,9 +1,6 @@
-using Acme.Common;
-using Acme.Localization.Configs;
 using Acme.Localization.Interfaces;
 using Acme.Market;
 using Advertising.Enums;
-using DefaultNamespace.IAP;
 using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
