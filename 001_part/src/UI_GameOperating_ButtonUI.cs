@@ -54,9 +54,7 @@ public class UI_GameOperating_ButtonUI : MonoBehaviour, IBeginDragHandler, IDrag
             Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.Aim();
             Debug.Log("Aim");
         }
-        // Not an else: after Aim() the status may already be Aim, and then the same tap cancels
-        // it.
-        if (Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim)
+        else if (Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim)
         {
             Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.CancelAim();
             Debug.Log("CancelAim");
