@@ -150,8 +150,9 @@ public static class Scenes
         var row = Widgets.Add<UI_StageRanking_ItemUI>(null, "RankingRow");
         Widgets.Add<UI_StageRankingUI>(battle.gameObject, "Ranking", "battleStageManager", _stages, "itemUI", row);
 
-        var item = Widgets.Add<UI_Arsenal_ItemUI>(null, "ArsenalItem");
-        item.gameObject.AddComponent<GUI_Materials>();
+        var itemObject = Host.Prefab(new GameObject("ArsenalItem"));
+        itemObject.AddComponent<GUI_Materials>();
+        var item = Widgets.Fill(Widgets.Set(itemObject.AddComponent<UI_Arsenal_ItemUI>(), "button", itemObject.AddComponent<GUI_Button>()));
         Widgets.Add<UI_ArsenalManagerUI>(canvas, "Arsenal", "itemUI", item, "gunDatas", _items[0],
             "redDotDatas", _items[1], "bulletDatas", _items[2]);
 
@@ -328,6 +329,11 @@ public static class Scenes
                     : type == 1 ? prefab.AddComponent<ShootingRedDot>() : (ShootingItem)prefab.AddComponent<ShootingBullet>();
                 shootingItem.icon = new Sprite();
                 shootingItem.price = i * 500;
+                var property = type == 0 ? ((ShootingGun)shootingItem).power
+                    : type == 1 ? ((ShootingRedDot)shootingItem).zoom : ((ShootingBullet)shootingItem).windResistance;
+                property.name = new[] { "Power", "Zoom", "Wind resistance" }[type];
+                property.value = (i + 1) * (type == 1 ? 4 : 25);
+                property.icon = new Sprite();
                 shootingItem.uiModel = Host.Prefab(new GameObject(prefab.name + "Model"));
                 _items[type].Add(new UI_ArsenalManagerUI.ItemData { itemPrefab = prefab, AnaliticName = prefab.name });
             }

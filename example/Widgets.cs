@@ -141,6 +141,11 @@ public static class Widgets
         {
             input.textComponent = Add<Text>(go, "Text");
         }
+        else if (component is Selectable)
+        {
+            go.AddComponent<Image>();
+            Add<Text>(go, "Text");
+        }
 
         return component is MonoBehaviour && !(component is Graphic) && !(component is Selectable) ? Fill(component) : component;
     }
