@@ -94,8 +94,7 @@ public static class Scenes
 
     private static GameObject Canvas(GameObject root)
     {
-        var canvas = new GameObject("Canvas");
-        canvas.transform.SetParent(root.transform);
+        var canvas = Widgets.Child(root.transform, "Canvas");
         canvas.AddComponent<Canvas>();
         canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
         return canvas;
@@ -120,8 +119,7 @@ public static class Scenes
         group.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, 100);
         for (int i = 0; i < tabs.Length; i++)
         {
-            var tab = new GameObject(((UI_ButtonTab.UIType)i).ToString());
-            tab.transform.SetParent(group.transform);
+            var tab = Widgets.Child(group.transform, ((UI_ButtonTab.UIType)i).ToString());
             tab.AddComponent<Image>();
             tab.AddComponent<GUI_Button>();
             Widgets.Add<Text>(tab, "Name");
@@ -129,8 +127,7 @@ public static class Scenes
             tabs[i] = Widgets.Set(tab.AddComponent<UI_ButtonTab>(), "uiType", (UI_ButtonTab.UIType)i);
         }
 
-        var stats = new GameObject("Stats");
-        stats.transform.SetParent(canvas.transform);
+        var stats = Widgets.Child(canvas.transform, "Stats");
         stats.SetActive(false);
         Widgets.Add<UI_PlayerStatUI>(stats, "Stat", "_panelObjects", new[] { group.gameObject });
         Widgets.Add<UI_MainTopUI>(canvas, "Top", "buttonGroup", group, "_gamePanels", new[] { group.gameObject },

@@ -44,15 +44,7 @@ public static class Widgets
     /// </summary>
     public static T Add<T>(GameObject parent, string name, params object[] fields) where T : Component
     {
-        var go = new GameObject(name);
-        if (parent != null)
-        {
-            go.transform.SetParent(parent.transform);
-        }
-        else
-        {
-            Host.Prefab(go);
-        }
+        var go = parent != null ? Child(parent.transform, name) : Host.Prefab(new GameObject(name));
 
         var component = go.AddComponent<T>();
         for (int i = 0; i < fields.Length; i += 2)
@@ -106,6 +98,21 @@ public static class Widgets
         return component;
     }
 
+    /// <summary>
+    /// A new child of parent; under a UI object it is a UI object too, with a RectTransform.
+    /// </summary>
+    public static GameObject Child(Transform parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent);
+        if (parent is RectTransform)
+        {
+            go.AddComponent<RectTransform>();
+        }
+
+        return go;
+    }
+
     private static bool Fillable(Type type)
     {
         return type == typeof(GameObject) || type == typeof(Sprite) || type == typeof(Material) ||
@@ -124,8 +131,7 @@ public static class Widgets
             return new Material();
         }
 
-        var go = new GameObject(name);
-        go.transform.SetParent(owner.transform);
+        var go = Child(owner.transform, name);
         if (type == typeof(GameObject))
         {
             return go;

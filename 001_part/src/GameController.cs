@@ -380,10 +380,8 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
 
                             // Only stars above the level's saved starCount pay out, 100 each:
                             // going from 1 to 3 stars gives 200 coins and 200 experience.
-                            // Replaying with fewer stars gives a negative amount, which is still
-                            // added to gold and exp below.
-                            int rewardCoin = (gamingData.starLevel - gameLevel.starCount) * 100;
-                            int rewardExp = (gamingData.starLevel - gameLevel.starCount) * 100;
+                            int rewardCoin = Mathf.Max(0, gamingData.starLevel - gameLevel.starCount) * 100;
+                            int rewardExp = Mathf.Max(0, gamingData.starLevel - gameLevel.starCount) * 100;
 
                             if (rewardCoin > 0)
                             {

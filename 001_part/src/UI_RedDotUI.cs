@@ -58,8 +58,7 @@ public class UI_RedDotUI : MonoBehaviour
         if (playerController.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim && GameController.instance != null)
         {
             DefaultNamespace.Global.IsWriteAimingData = true;
-            // The timer adds up every aiming frame and is never reset here, so it keeps growing
-            // over the session.
+            // The timer adds up every aiming frame until the shot adds it to the total.
             DefaultNamespace.Global.AimingTaimer += Time.deltaTime;
             switch (GameController.instance.gameLevel.goalType)
             {
@@ -127,6 +126,7 @@ public class UI_RedDotUI : MonoBehaviour
             && DefaultNamespace.Global.IsWriteAimingData == true)
         {
             DefaultNamespace.Global.AimingTime += DefaultNamespace.Global.AimingTaimer;
+            DefaultNamespace.Global.AimingTaimer = 0;
             DefaultNamespace.Global.IsWriteAimingData = false;
         }
     }
