@@ -190,6 +190,7 @@ namespace PlayTests
         {
             Launch();
             var game = Play(Scenes.Battle);
+            game.playerController.aiError = 0f;
             Host.Frames(5);
             Assert.Same(GameController.mPlayer, game.gamingData.currentPlayer);
             Shoot(300);
@@ -205,25 +206,22 @@ namespace PlayTests
                 }
             }
 
+            // The AI never misses: it wins round 0, which the player misses, and ties the other two.
             Assert.Equal(Status.LevelComplete, game.gameStatus);
-            int mWins = 0, oWins = 0;
             for (int round = 0; round < 3; round++)
             {
-                int m = GameController.mPlayer.GetRoundData(round).score;
-                int o = GameController.oPlayer.GetRoundData(round).score;
-                Assert.Equal(round == 0 ? 0 : 60, m);
-                Assert.True(o > 0);
-                Assert.Equal(m >= o, GameController.mPlayer.GetRoundWin(round));
-                Assert.Equal(o >= m, GameController.oPlayer.GetRoundWin(round));
-                mWins += m >= o ? 1 : 0;
-                oWins += o >= m ? 1 : 0;
+                Assert.Equal(round == 0 ? 0 : 60, GameController.mPlayer.GetRoundData(round).score);
+                Assert.Equal(60, GameController.oPlayer.GetRoundData(round).score);
+                Assert.Equal(round > 0, GameController.mPlayer.GetRoundWin(round));
+                Assert.True(GameController.oPlayer.GetRoundWin(round));
             }
 
+            Assert.True(GameController.oPlayer.isWin && !GameController.mPlayer.isWin);
             Host.Frames(60);
             var result = Player.Find<UI_Game_BattleCompleteUI>();
             Assert.True(Player.Shown(result));
-            Assert.Equal(mWins + ":" + oWins, result.scoreText.text);
-            Assert.Equal(mWins > oWins ? "YOU WIN!" : mWins < oWins ? "YOU LOSE!" : "LEVEL THE SCORE", result.titleText.text);
+            Assert.Equal("2:3", result.scoreText.text);
+            Assert.Equal("YOU LOSE!", result.titleText.text);
         }
 
         [Fact]

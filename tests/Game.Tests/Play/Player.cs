@@ -8,10 +8,14 @@ namespace PlayTests
     // Drives the example's scenes as a player would: starts, clicks, presses and reads the screen.
     internal static class Player
     {
-        // A first launch plays the first level by itself; a later one reaches the menu.
+        // A first launch plays the first level by itself; a later one reaches the menu. The billing
+        // and ad stand-ins start as a device's would: unpaid, ads ready.
         public static string Launch(bool menu = true, string saves = null)
         {
             saves = saves ?? Directory.CreateTempSubdirectory("play").FullName;
+            UnityEngine.Purchasing.UnityPurchasing.CompletePurchases = false;
+            Ads.Instance.Advertise.Controller.Video().Ready = true;
+            Ads.Instance.Advertise.Controller.Interstitial().Ready = true;
             Scenes.Boot(saves);
             Scenes.Settle();
             if (menu && Object.FindObjectOfType<GameController>() != null)
