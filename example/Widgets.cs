@@ -52,15 +52,21 @@ public static class Widgets
             Set(component, (string)fields[i], fields[i + 1]);
         }
 
-        return component is MonoBehaviour && !(component is Graphic) && !(component is Selectable) ? (T)Fill(component) : component;
+        return (T)Fill(component);
     }
 
     /// <summary>
     /// Fills the serialized fields left empty: widgets and objects get a child each (arrays three),
-    /// sprites a blank one, serializable classes a new instance, as Unity's serializer does.
+    /// sprites a blank one, serializable classes a new instance, as Unity's serializer does. The
+    /// engine's own widgets are left as they are.
     /// </summary>
     public static Component Fill(Component component)
     {
+        if (!(component is MonoBehaviour) || component is Graphic || component is Selectable)
+        {
+            return component;
+        }
+
         for (var type = component.GetType(); type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
         {
             foreach (var field in type.GetFields(Flags | BindingFlags.DeclaredOnly))
@@ -137,9 +143,14 @@ public static class Widgets
             return go;
         }
 
-        if (type == typeof(Transform) || type == typeof(RectTransform))
+        if (type == typeof(Transform))
         {
-            return type == typeof(RectTransform) ? go.AddComponent<RectTransform>() : go.transform;
+            return go.transform;
+        }
+
+        if (type == typeof(RectTransform))
+        {
+            return go.AddComponent<RectTransform>();
         }
 
         var component = go.AddComponent(type);
@@ -153,7 +164,7 @@ public static class Widgets
             Add<Text>(go, "Text");
         }
 
-        return component is MonoBehaviour && !(component is Graphic) && !(component is Selectable) ? Fill(component) : component;
+        return Fill(component);
     }
 
     /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Acme.Localization;
 using Acme.Localization.Enums;
 using Acme.Market;
@@ -22,20 +21,9 @@ namespace AcmeTests
             Application.persistentDataPath = Directory.CreateTempSubdirectory("acme").FullName;
         }
 
-        public static T Set<T>(T target, string field, object value)
-        {
-            for (var type = target.GetType(); ; type = type.BaseType)
-            {
-                var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (info == null) continue;
-                info.SetValue(target, value);
-                return target;
-            }
-        }
-
         public static T Asset<T>(string field, object value) where T : ScriptableObject
         {
-            return Set(ScriptableObject.CreateInstance<T>(), field, value);
+            return Widgets.Set(ScriptableObject.CreateInstance<T>(), field, value);
         }
 
         public static PlainLocalizationData Texts(params Language[] languages)
@@ -44,8 +32,8 @@ namespace AcmeTests
             key.Set(Language.English, "Play");
             key.Set(Language.Russian, "Играть");
             var data = Asset<PlainLocalizationData>("_languages", languages);
-            Set(data, "_codes", languages.Select(l => l == Language.English ? "en" : "ru").ToArray());
-            return Set(data, "_keys", new List<Key> {key});
+            Widgets.Set(data, "_codes", languages.Select(l => l == Language.English ? "en" : "ru").ToArray());
+            return Widgets.Set(data, "_keys", new List<Key> {key});
         }
 
         public static LanguageGroups Groups(params Language[] pairs)
@@ -60,24 +48,24 @@ namespace AcmeTests
         {
             var container = new DiContainer();
             var localization = new GameObject("Localization").AddComponent<LocalizationInstaller>();
-            Set(localization, "_data", texts ?? Texts(Language.English, Language.Russian));
-            Set(localization, "_groups", groups ?? Groups());
+            Widgets.Set(localization, "_data", texts ?? Texts(Language.English, Language.Russian));
+            Widgets.Set(localization, "_groups", groups ?? Groups());
             container.Inject(localization);
             localization.InstallBindings();
 
             Product coins = new Product("coins"), gems = new Product("gems");
-            var goods = Set(new Goods(), "_uid", "coins100");
-            Set(goods, "_price", 2f);
-            Set(goods, "_reward", new[] {new Valuable {Product = coins, Amount = 100}});
+            var goods = Widgets.Set(new Goods(), "_uid", "coins100");
+            Widgets.Set(goods, "_price", 2f);
+            Widgets.Set(goods, "_reward", new[] {new Valuable {Product = coins, Amount = 100}});
             var uid = new MarketUid("coins100", new[] {new PlatformUid("com.acme.coins100", MarketPlatform.Android)}, 2f);
             var gemPack = new Purchase("gems3", new[] {new Valuable {Product = gems, Amount = 1}},
                 new Price {Currency = new[] {new Valuable {Product = coins, Amount = 3}}});
 
             var market = Asset<MarketSettings>("_uids", Asset<MarketUids>("_list", new[] {uid}));
-            Set(market, "_goods", Asset<GoodsList>("_list", new[] {goods}));
-            Set(market, "_products", Asset<Products>("_list", new List<Product> {coins, gems}));
-            Set(market, "_subscribtions", Asset<Subscribtions>("_list", new MarketUid[0]));
-            Set(market, "_purchases", Asset<Purchases>("_list", new[] {gemPack}));
+            Widgets.Set(market, "_goods", Asset<GoodsList>("_list", new[] {goods}));
+            Widgets.Set(market, "_products", Asset<Products>("_list", new List<Product> {coins, gems}));
+            Widgets.Set(market, "_subscribtions", Asset<Subscribtions>("_list", new MarketUid[0]));
+            Widgets.Set(market, "_purchases", Asset<Purchases>("_list", new[] {gemPack}));
             container.Inject(market);
             market.InstallBindings();
             return container;

@@ -25,7 +25,7 @@ namespace AcmeTests
         private static LocalizationData Tree()
         {
             var data = Asset<LocalizationData>("_domains", new List<Domain>());
-            return Set(data, "_languages", new[] {Language.English, Language.Russian});
+            return Widgets.Set(data, "_languages", new[] {Language.English, Language.Russian});
         }
 
         [Fact]

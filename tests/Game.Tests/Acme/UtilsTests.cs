@@ -103,8 +103,8 @@ namespace AcmeTests
             var inventory = container.Resolve<MerchantInventory>();
             var gems = inventory.Find("gems");
             var item = new GameObject("item").AddComponent<ItemTest>();
-            Set(item, "_product", gems);
-            Set(item, "_amount", 2);
+            Widgets.Set(item, "_product", gems);
+            Widgets.Set(item, "_amount", 2);
             container.InjectGameObject(item.gameObject);
 
             Host.Key(KeyCode.A);
