@@ -364,7 +364,7 @@ public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalMa
             }
             else
             {
-                UI_TipsUI.instance.Show();
+                UI_TipsUI.instance.Show(_localization.Get("GameTips.YourCoin"));
             }
         }
     }

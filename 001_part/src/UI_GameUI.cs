@@ -83,6 +83,8 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
         killUI.SetActive(false);
         scoreUI.SetActive(false);
         alertUI.SetActive(false);
+        // maxScore is the three-star score, the full score bar in every mode.
+        maxScore = GameController.instance.gameLevel.GetStarScore(3);
         switch (GameController.instance.gameLevel.gameMode)
         {
             case ShootingGameMode.Levels:
@@ -90,10 +92,6 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                 switch (GameController.instance.gameLevel.limitType)
                 {
                     case ShootingGameLimitType.Bullet:
-                        // maxScore is the three-star score and is only set for bullet-limited
-                        // levels; otherwise it stays 0 and the slider value in Update divides by
-                        // zero.
-                        maxScore = GameController.instance.gameLevel.GetStarScore(3);
                         float width = scoreSlider.GetComponent<RectTransform>().sizeDelta.x;
                         for (int i = 0; i < stars.Length; i++)
                         {

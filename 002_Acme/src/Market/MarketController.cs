@@ -67,19 +67,19 @@ namespace Acme.Market
 
         /// <summary>
         /// The callback is queued before the provider call, so a purchase that completes
-        /// immediately still reaches it. Completion is reported through OnGoods, not the provider's
-        /// callback argument.
+        /// immediately still reaches it. Completion is reported through OnGoods; the provider's
+        /// return callback drops it, so a declined purchase leaves nothing queued.
         /// </summary>
         public void Buy(MarketUid goods, Action<Goods> onComplete)
         {
             ListenOnBought(onComplete);
-            _provider.Buy(goods, null);
+            _provider.Buy(goods, () => _onGoodsBought.Remove(onComplete));
         }
         
         public void Buy(Goods goods, Action<Goods> onComplete)
         {
 	        ListenOnBought(onComplete);
-            _provider.Buy(_uids.Get(goods.Uid), null);
+            _provider.Buy(_uids.Get(goods.Uid), () => _onGoodsBought.Remove(onComplete));
         }
 
         public void Buy(MarketUid goods)

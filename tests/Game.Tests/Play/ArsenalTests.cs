@@ -29,6 +29,7 @@ namespace PlayTests
             Assert.Equal("500", arsenal.buyButton.GetComponentInChildren<Text>().text);
             Player.Click(arsenal.buyButton);
             Assert.True(Player.Shown(UI_TipsUI.instance));
+            Assert.Equal("Not enough coins", UI_TipsUI.instance.text.text);
             Assert.Equal(100, PlayerDataManager.inter.gold);
 
             PlayerDataManager.inter.gold = 600;

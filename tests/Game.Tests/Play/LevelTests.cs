@@ -146,6 +146,7 @@ namespace PlayTests
             Player.Shoot();
             Host.Frames(1200);
             Assert.Equal(Status.Gaming, game.gameStatus);
+            Assert.Equal((float)game.gamingData.gameScore / game.gameLevel.GetStarScore(3), Player.Find<UI_GameUI>().scoreSlider.value);
 
             Host.Frames(200);
             Assert.Equal(Status.LevelComplete, game.gameStatus);

@@ -179,7 +179,7 @@ namespace PlayTests
         }
 
         [Fact]
-        public void StoreSellsBoostersForCoinsGivesVideoCoinsAndRefusesUnpaidMoney()
+        public void StoreSellsBoostersForCoinsGivesVideoCoinsAndCreditsOnlyThePaidPurchase()
         {
             Player.Launch();
             Show(Tab.Store);
@@ -202,8 +202,12 @@ namespace PlayTests
 
             Host.Frames(60);
             Player.Click(Buy("Coins"), 60);
+            Player.Click(Buy("Coins"), 60);
             Assert.Equal(150, PlayerDataManager.inter.gold);
             Assert.DoesNotContain("Thank you for your purchase", Player.Screen());
+            UnityEngine.Purchasing.UnityPurchasing.CompletePurchases = true;
+            Player.Click(Buy("Coins"), 60);
+            Assert.Equal(1150, PlayerDataManager.inter.gold);
         }
 
         [Fact]
