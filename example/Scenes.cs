@@ -138,6 +138,7 @@ public static class Scenes
         hunt.groupUI.gameObject.AddComponent<GUI_Button>();
         hunt.levelUI.gameObject.AddComponent<GUI_Button>();
         hunt.levelUI.gameObject.AddComponent<GUI_Materials>();
+        Nest(hunt, "unlockUI", "playButton");
 
         var star = new GameObject("Star");
         star.AddComponent<GUI_Materials>();
@@ -155,7 +156,13 @@ public static class Scenes
 
         Widgets.Add<UI_StoreManagerUI>(canvas, "Store", "itemManager", _store,
             "itemUI", Widgets.Add<UI_Store_ItemUI>(null, "StoreItem"));
-        Widgets.Add<UI_GameSettingUI>(canvas, "Settings");
+        var settings = Widgets.Add<UI_GameSettingUI>(canvas, "Settings");
+        for (int i = 0; i < 2; i++)
+        {
+            int type = i;
+            Widgets.Add<Button>(settings.gameObject, ((GameOperatingType)i).ToString()).onClick.AddListener(() => settings.OnOperatingChange(type));
+        }
+
         Widgets.Add<UI_TipsUI>(canvas, "Tips").gameObject.AddComponent<Cyvotor_TweenRuntime>().hideAfter = 1f;
         Widgets.Add<UI_NoInternetUI>(canvas, "NoInternet");
         Widgets.Add<Rate_Us_UI>(canvas, "RateUs");
@@ -214,20 +221,33 @@ public static class Scenes
             new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() });
         Widgets.Set(complete, "battleUI", Widgets.Add<UI_Game_BattleCompleteUI>(complete.gameObject, "BattleComplete").gameObject);
         Widgets.Add<UI_LevelLoseUI>(canvas, "Lose");
-        Widgets.Add<UI_LevelUpUI>(canvas, "LevelUp");
+        Nest(Widgets.Add<UI_LevelUpUI>(canvas, "LevelUp"), "_upLevelWindow", "_rewardText", "_levelText", "_takeButton", "_videoButton");
         Widgets.Add<UI_PauseUI>(canvas, "Pause");
-        Widgets.Add<UI_TutorUI>(canvas, "Tutor");
+        Nest(Widgets.Add<UI_TutorUI>(canvas, "Tutor"), "_descriptionWindow", "_descriptText", "_nextButton");
         var operating = Widgets.Add<UI_GameOperatingUI>(canvas, "Operating");
         Widgets.Add<UI_GameOperating_ButtonUI>(operating.buttonUI, "Buttons");
         Widgets.Add<UI_Game_BattleUI>(ui.battleUI, "BattleHUD").roundText.gameObject.AddComponent<Cyvotor_TweenRuntime>();
+        // The HUD part that shows each info type, in the order of InfoType.
+        var parts = new[] { ui.bulletUI, ui.scoreUI, ui.scoreUI, ui.bulletUI, ui.timeRaceUI, ui.timeRaceUI, complete.gameObject,
+            ui.killUI, complete.gameObject };
         foreach (UI_ShowGameInfo.InfoType type in System.Enum.GetValues(typeof(UI_ShowGameInfo.InfoType)))
         {
-            Widgets.Add<UI_ShowGameInfo>(ui.gameLevelUI, type.ToString(), "infoType", type);
+            Widgets.Add<UI_ShowGameInfo>(parts[(int)type], type.ToString(), "infoType", type);
         }
 
         Widgets.Add<UI_ShowVideoBounsInfo>(complete.gameObject, "VideoBonus");
         Widgets.Add<UI_TipsUI>(canvas, "Tips").gameObject.AddComponent<Cyvotor_TweenRuntime>().hideAfter = 1f;
         Widgets.Add<UI_NoInternetUI>(canvas, "NoInternet");
+    }
+
+    // Puts the named widgets of a screen inside its window, as a scene file nests them.
+    private static void Nest(Component screen, string window, params string[] widgets)
+    {
+        var parent = ((GameObject)Widgets.Get(screen, window)).transform;
+        foreach (var widget in widgets)
+        {
+            ((Component)Widgets.Get(screen, widget)).transform.SetParent(parent);
+        }
     }
 
     private static ShootingTarget Target(GameObject parent, ShootingOrganTargetType organ, Vector3 position, float radius, int rings = 1)

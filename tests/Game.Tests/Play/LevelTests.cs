@@ -50,7 +50,7 @@ namespace PlayTests
 
         private static string Info(UI_ShowGameInfo.InfoType type)
         {
-            return Object.FindObjectsOfType<UI_ShowGameInfo>().First(i => i.infoType == type).text.text;
+            return Object.FindObjectsOfType<UI_ShowGameInfo>().FirstOrDefault(i => i.infoType == type)?.text.text;
         }
 
         [Fact]
@@ -287,15 +287,21 @@ namespace PlayTests
 
             var complete = UI_LevelCompleteUI.instance;
             Assert.True(Player.Shown(complete) && complete.restartButton.gameObject.activeSelf);
+            Assert.Equal("300", Info(UI_ShowGameInfo.InfoType.RewardCoin));
             Player.Click(complete.VideoButton);
             Assert.Equal(gold + 600, PlayerDataManager.inter.gold);
+            Assert.Equal("600", Info(UI_ShowGameInfo.InfoType.RewardCoin));
             Assert.False(complete.videoButtonUI.activeSelf);
+            GUI_Button Take() => (GUI_Button)Widgets.Get(UI_LevelUpUI.instance, "_takeButton");
+            Player.Click(Take());
+            Assert.Equal(gold + 900, PlayerDataManager.inter.gold);
 
             var first = GameController.instance;
             Player.Click(complete.restartButton, 20);
             Assert.NotSame(first, GameController.instance);
             Assert.Same(Training(0, 0), GameController.instance.gameLevel);
             Assert.Equal(Status.Gaming, GameController.instance.gameStatus);
+            Assert.False(Player.Shown(Take()));
 
             for (int i = 0; i < 3; i++)
             {
@@ -323,23 +329,27 @@ namespace PlayTests
             Assert.Contains("Release to fire", Player.Screen());
             Player.Click(next);
             Assert.False(window.activeInHierarchy);
+            Assert.DoesNotContain("Release to fire", Player.Screen());
         }
 
         [Fact]
-        public void InfoWidgetsShowBulletsScoreAndTimeLeft()
+        public void InfoWidgetsShowWhatTheLevelLimitsAndCounts()
         {
             Launch();
-            var game = Play(Training(0, 1));
-            Host.Frames(476);
-            Assert.Equal("21", Info(UI_ShowGameInfo.InfoType.TimeLeft));
-            Assert.Equal("20.50", Info(UI_ShowGameInfo.InfoType.TimeFloatLeft));
+            var game = GameController.instance;
             Assert.Equal("5", Info(UI_ShowGameInfo.InfoType.Bullet));
-
             Player.Shoot();
             Assert.Equal("4", Info(UI_ShowGameInfo.InfoType.Bullet));
             Assert.Equal("4", Info(UI_ShowGameInfo.InfoType.RoundLeft));
             Assert.Equal(game.gamingData.gameScore.ToString(), Info(UI_ShowGameInfo.InfoType.Score));
-            Assert.Equal("Kill:0/30", Info(UI_ShowGameInfo.InfoType.KillInfo));
+            Assert.Null(Info(UI_ShowGameInfo.InfoType.KillInfo));
+            Assert.Null(Info(UI_ShowGameInfo.InfoType.TimeLeft));
+
+            Play(Training(0, 1));
+            Host.Frames(476);
+            Assert.Equal("21", Info(UI_ShowGameInfo.InfoType.TimeLeft));
+            Assert.Equal("20.50", Info(UI_ShowGameInfo.InfoType.TimeFloatLeft));
+            Assert.Null(Info(UI_ShowGameInfo.InfoType.Bullet));
         }
 
         [Fact]

@@ -211,7 +211,7 @@ namespace PlayTests
         }
 
         [Fact]
-        public void SettingsToggleSoundMusicTipsAndSwitchToRussian()
+        public void SettingsToggleSoundMusicTipsLanguageAndOperatingScheme()
         {
             Player.Launch();
             Player.Click(Player.Find<UI_MainTopUI>().settingButton);
@@ -237,6 +237,10 @@ namespace PlayTests
             Assert.Equal("Вкл", Label("_textSound").text);
             Assert.Equal("Выкл", Label("_textMusic").text);
             Assert.Equal("Выкл", Label("_textTips").text);
+            Player.Click(settings.transform.Find("Button").GetComponent<Button>());
+            Assert.Equal(GameOperatingType.Button, GameSettingController.inter.gameOperatingType);
+            Player.Click(settings.transform.Find("Touch").GetComponent<Button>());
+            Assert.Equal(GameOperatingType.Touch, GameSettingController.inter.gameOperatingType);
             Player.Click(settings.closeButton);
             Assert.False(Player.Shown(settings));
         }

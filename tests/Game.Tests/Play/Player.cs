@@ -32,8 +32,10 @@ namespace PlayTests
             return Object.FindObjectOfType<T>();
         }
 
+        // Only a button on screen can be pressed.
         public static void Click(Button button, int frames = 5)
         {
+            Xunit.Assert.True(Shown(button), button.name + " is not on screen");
             button.onClick.Invoke();
             Host.Frames(frames);
         }
