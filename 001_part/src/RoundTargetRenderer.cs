@@ -76,18 +76,10 @@ public class RoundTargetRenderer : MonoBehaviour
             {
                 var ring = shootingTarget.GetRingData(r - 1);
 
-                // For a partial disc (roundValue below 1) the last segment is skipped, because
-                // wrapping it back to angle 0 would add a wedge across the open gap.
-                if (shootingTarget.roundValue < 1f &&
-                    (i + 1 >= shootingTarget.sampling))
-                    break;
-
-
-
                 float time1 = ((float)i) * 1f / shootingTarget.sampling;
-                // The last segment wraps to time 0 so a full circle closes without a seam; with
-                // sampling 32, segment 31 runs from 31/32 back to 0.
-                float time2 = ((float)(((i + 1 >= shootingTarget.sampling) ? 0 : i + 1))) * 1f /
+                // On a full circle the last segment wraps to time 0 so it closes without a seam; with
+                // sampling 32, segment 31 runs from 31/32 back to 0. A partial disc ends at time 1.
+                float time2 = ((float)(((i + 1 >= shootingTarget.sampling && shootingTarget.roundValue >= 1f) ? 0 : i + 1))) * 1f /
                               (float)shootingTarget.sampling;
 
 

@@ -239,6 +239,8 @@ public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalMa
                 break;
         }
 
+        curShowItemUI = itemUIList[itemID];
+
         // Reads curShowItem unguarded, so it needs a valid item already chosen; an empty first
         // page before any item is shown would throw here.
         ShootingPropertyValue propertyValue = curShowItem.itemInfo.propertyValue;
@@ -352,8 +354,6 @@ public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalMa
                 {
                     curShowItem.Unlock();
                     ShowCurrentButton();
-                    // curShowItemUI is only set by clicking an item button; the preview shown on
-                    // page open has none.
                     curShowItemUI.SetItemData(curShowItem);
 
                     string weaponName = curShowItem.AnaliticName;

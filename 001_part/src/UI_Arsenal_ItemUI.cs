@@ -41,7 +41,7 @@ public class UI_Arsenal_ItemUI : MonoBehaviour
 
     /// <summary>
     /// Checked every frame so the equipped label follows equip changes made elsewhere. When the
-    /// item is not equipped, the status text is left as UpdateUI last set it.
+    /// item is not equipped, UpdateUI sets the status text back.
     /// </summary>
     private void Update()
     {
@@ -53,6 +53,7 @@ public class UI_Arsenal_ItemUI : MonoBehaviour
         else
         {
             unlockUI.SetActive(false);
+            UpdateUI();
         }
     }
     #endregion

@@ -22,9 +22,9 @@ public class UI_GameOperating_ButtonUI : MonoBehaviour, IBeginDragHandler, IDrag
     {
         if(isDrag)
         {
-            // The last drag delta is applied every frame while dragging, so the view keeps turning
-            // while the finger rests until the next drag event.
+            // Each drag delta is applied once, so the view rests while the finger does.
             Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.RotateView(rotateSpeed);
+            rotateSpeed = Vector2.zero;
         }
     }
 

@@ -53,8 +53,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
 
     private void Start()
     {
-        // Without a GameController none of the panels are configured, and Update will still read
-        // GameController.instance every frame.
+        // Without a GameController none of the panels are configured, and Update does nothing.
         if (GameController.instance == null) return;
 
         GameController.instance.onWindUpdate += OnWindUpdate;
@@ -134,6 +133,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
 
     private void Update()
     {
+        if (GameController.instance == null) return;
         float score = GameController.instance.gamingData.gameScore;
         // The text reads like "Score:120/300", where the denominator is the three-star score.
         scoreText.text = _localization.Get("GameUi.Score") + ":" + score.ToString() + "/" +

@@ -20,8 +20,8 @@ public class UI_LevelUpUI : Cyvotor_ComponentSingletonObject<UI_LevelUpUI>
     void Start()
     {
         _levelData = PlayerDataManager.inter.playerLevelData;
-        // The level at Start is the baseline; the window opens only if the player level is higher
-        // later.
+        // The level at Start is the baseline, and each taken reward moves it up; the window opens
+        // only if the player level is higher later.
         _curentLevel = _levelData[0];
         _x2Reward = 1;
 
@@ -59,6 +59,8 @@ public class UI_LevelUpUI : Cyvotor_ComponentSingletonObject<UI_LevelUpUI>
     private void TakeReward(GameObject go)
     {
         PlayerDataManager.inter.gold += _reward;
+        _curentLevel = _levelData[0];
+        _x2Reward = 1;
         Hide();
     }
 
@@ -66,8 +68,8 @@ public class UI_LevelUpUI : Cyvotor_ComponentSingletonObject<UI_LevelUpUI>
     {
         RefreshData();
 
-        // Without a level gain since Start the window stays closed, though the video button is
-        // still set.
+        // Without a level gain since Start or the last taken reward the window stays closed,
+        // though the video button is still set.
         if (_curentLevel < _levelData[0])
         {
             _upLevelWindow.SetActive(true);

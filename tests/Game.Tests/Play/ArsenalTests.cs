@@ -39,6 +39,9 @@ namespace PlayTests
             Player.Click(arsenal.chooseButton);
             Assert.Equal("Gun1", GameController.gunPrefab.name);
             Assert.Equal("Equipped", arsenal.chooseButton.GetComponentInChildren<Text>().text);
+            Host.Frame();
+            Assert.Equal("Equipped", cells[1].statusText.text);
+            Assert.NotEqual("Equipped", cells[0].statusText.text);
             Tab(UI_ButtonTab.UIType.Battle);
 
             GameController.gunPrefab = null;

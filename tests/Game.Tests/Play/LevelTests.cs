@@ -406,12 +406,15 @@ namespace PlayTests
             Assert.Equal(10, player.fireData.ring);
 
             buttons.OnBeginDrag(new PointerEventData { position = Vector2.zero });
-            buttons.OnDrag(new PointerEventData { position = new Vector2(10, 0) });
+            buttons.OnDrag(new PointerEventData { position = new Vector2(100, 0) });
             Host.Frames(5);
-            buttons.OnEndDrag(new PointerEventData { position = new Vector2(10, 0) });
-            Host.Frames(4);
             int ring = player.fireData.ring;
             Assert.InRange(ring, 1, 9);
+            // A finger held still turns the view no further.
+            Host.Frames(20);
+            Assert.Equal(ring, player.fireData.ring);
+            buttons.OnEndDrag(new PointerEventData { position = new Vector2(100, 0) });
+            Host.Frames(4);
 
             Player.Click(buttons.fireButton, 50);
             Assert.Equal(ring, game.gamingData.gameScore);
