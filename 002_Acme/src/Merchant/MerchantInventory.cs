@@ -47,7 +47,7 @@ namespace Acme.Merchant
             _dataService.SetInt(Uid(product), quantity + count);
             _dataService.Save();
 
-            Announce(product, quantity);
+            Announce(product, quantity + count);
         }
 
         public bool Take(Product product, int quantity)
@@ -76,10 +76,15 @@ namespace Acme.Merchant
 
         public bool Take(Valuable[] valuables)
         {
+            if (!valuables.All(valuable => Count(valuable.Product) >= valuable.Amount))
+            {
+                return false;
+            }
+
             var result = true;
             foreach (var valuable in valuables)
             {
-                result = Take(valuable.Product, valuable.Amount);
+                result &= Take(valuable.Product, valuable.Amount);
             }
 
             return result;
@@ -110,12 +115,13 @@ namespace Acme.Merchant
 
         public void Announce( Product product, int amount )
         {
-            var count = _triggers.Count;
+            var triggers = _triggers.ToArray();
+            var count = triggers.Length;
             for ( var i = 0; i < count; i++ )
             {
-                if (_triggers[i].Target.Uid ==  product.Uid)
+                if (triggers[i].Target.Uid ==  product.Uid)
                 {
-                    _triggers[i].Callback(product, amount);
+                    triggers[i].Callback(product, amount);
                 }
             }
         }

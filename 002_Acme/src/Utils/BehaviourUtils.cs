@@ -23,6 +23,10 @@ namespace Acme.Utils
             if (value == null)
             {
                 var obj = new GameObject();
+                if (!string.IsNullOrEmpty(name))
+                {
+                    obj.name = name;
+                }
                 obj.transform.SetParent(root);
                 return obj.AddComponent<T>();
             }

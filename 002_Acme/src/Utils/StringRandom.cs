@@ -8,7 +8,7 @@ namespace Acme.Utils
     public static class StringRandom
     {
         private const string Alphabet = "ABCDEFGHIJKLMOPQRSTUVWXYZabcdefjiklmnopqrstuvwxyz1234567890";
-        private static readonly int Length = Alphabet.Length - 1;
+        private static readonly int Length = Alphabet.Length;
         public static string Get(int length)
         {
             var result = new StringBuilder();

@@ -38,13 +38,18 @@ namespace AcmeTests
             Assert.False(inventory.Take(coins, 0));
             Assert.True(inventory.Take(coins, 1));
             inventory.Set(coins, 9);
+            inventory.Give(coins, 2);
             inventory.RemoveTrigger(coins, trigger);
             inventory.Give(coins, 1);
 
-            Assert.Equal(new[] {4, 3, 9}, seen);
-            Assert.Equal(10, inventory.Count(coins));
+            Assert.Equal(new[] {4, 3, 9, 11}, seen);
+            Assert.Equal(12, inventory.Count(coins));
             Assert.True(inventory.Has(coins));
-            Assert.False(inventory.Has(inventory.Find("gems")));
+            var gems = inventory.Find("gems");
+            Assert.False(inventory.Has(gems));
+            // A price is taken whole or not at all.
+            Assert.False(inventory.Take(new[] {new Valuable {Product = gems, Amount = 1}, new Valuable {Product = coins, Amount = 1}}));
+            Assert.Equal(12, inventory.Count(coins));
         }
 
         [Fact]

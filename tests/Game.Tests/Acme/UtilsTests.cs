@@ -50,7 +50,7 @@ namespace AcmeTests
         {
             var id = StringRandom.Get(500);
             Assert.Equal(500, id.Length);
-            Assert.All(id, c => Assert.Contains(c, "ABCDEFGHIJKLMOPQRSTUVWXYZabcdefjiklmnopqrstuvwxyz123456789"));
+            Assert.All(id, c => Assert.Contains(c, "ABCDEFGHIJKLMOPQRSTUVWXYZabcdefjiklmnopqrstuvwxyz1234567890"));
         }
 
         [Fact]
