@@ -41,7 +41,7 @@ public class UI_Arsenal_ItemUI : MonoBehaviour
 
     /// <summary>
     /// Checked every frame so the equipped label follows equip changes made elsewhere. When the
-    /// item is not equipped, UpdateUI sets the status text back.
+    /// item stops being equipped, UpdateUI sets the status text back once.
     /// </summary>
     private void Update()
     {
@@ -50,7 +50,7 @@ public class UI_Arsenal_ItemUI : MonoBehaviour
             unlockUI.SetActive(true);
             statusText.text = _localization.Get("Arsenal.Eauipped");
         }
-        else
+        else if (unlockUI.activeSelf)
         {
             unlockUI.SetActive(false);
             UpdateUI();

@@ -23,12 +23,8 @@ namespace Acme.Utils
             if (value == null)
             {
                 var obj = new GameObject();
-                if (!string.IsNullOrEmpty(name))
-                {
-                    obj.name = name;
-                }
                 obj.transform.SetParent(root);
-                return obj.AddComponent<T>();
+                value = obj.AddComponent<T>();
             }
 
             if (!string.IsNullOrEmpty(name))
