@@ -585,7 +585,7 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
         if (gamingData.currentPlayer == oPlayer)
         {
             //use cpu aim
-            Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.AIAim();
+            ShootingPlayerController.instance.AIAim();
         }
 
         if (onPlayerChange != null)

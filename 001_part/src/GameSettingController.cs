@@ -13,10 +13,10 @@ public class GameSettingController : MonoBehaviour
         {
             if (m_inter == null)
             {
-                GameObject returnManager = new GameObject();
-                m_inter = returnManager.AddComponent<GameSettingController>();
-                DontDestroyOnLoad(returnManager);
-                returnManager.name = "GameSettingController";
+                GameObject manager = new GameObject();
+                m_inter = manager.AddComponent<GameSettingController>();
+                DontDestroyOnLoad(manager);
+                manager.name = "GameSettingController";
                 m_inter.Init();
             }
 

@@ -76,16 +76,16 @@ public class RoundTargetRenderer : MonoBehaviour
             {
                 var ring = shootingTarget.GetRingData(r - 1);
 
-                float time1 = ((float)i) * 1f / shootingTarget.sampling;
+                float time1 = i * 1f / shootingTarget.sampling;
                 // On a full circle the last segment wraps to time 0 so it closes without a seam; with
                 // sampling 32, segment 31 runs from 31/32 back to 0. A partial disc ends at time 1.
-                float time2 = ((float)(((i + 1 >= shootingTarget.sampling && shootingTarget.roundValue >= 1f) ? 0 : i + 1))) * 1f /
-                              (float)shootingTarget.sampling;
+                float time2 = ((i + 1 >= shootingTarget.sampling && shootingTarget.roundValue >= 1f) ? 0 : i + 1) * 1f /
+                              shootingTarget.sampling;
 
 
 
-                float z1 = ((float)r) * 1f / targetRings;
-                float z2 = ((float)(r - 1f)) * 1f / targetRings;
+                float z1 = r * 1f / targetRings;
+                float z2 = (r - 1f) * 1f / targetRings;
 
 
 
@@ -349,7 +349,7 @@ public class RoundTargetRenderer : MonoBehaviour
     /// <returns></returns>
     List<Vector2> GetNumberUvs(int score)
     {
-        List<Vector2> v = new List<Vector2>();
+        List<Vector2> uvs = new List<Vector2>();
 
 
 
@@ -362,14 +362,14 @@ public class RoundTargetRenderer : MonoBehaviour
 
 
 
-        v.Add(new Vector2(0.5f + x * part, part * (y + 1)));
-        v.Add(new Vector2(0.5f + (x + 1) * part, part * (y + 1)));
-        v.Add(new Vector2(0.5f + x * part, y * part));
-        v.Add(new Vector2(0.5f + (x + 1) * part, y * part));
+        uvs.Add(new Vector2(0.5f + x * part, part * (y + 1)));
+        uvs.Add(new Vector2(0.5f + (x + 1) * part, part * (y + 1)));
+        uvs.Add(new Vector2(0.5f + x * part, y * part));
+        uvs.Add(new Vector2(0.5f + (x + 1) * part, y * part));
 
 
 
-        return v;
+        return uvs;
     }
 
 
@@ -379,15 +379,15 @@ public class RoundTargetRenderer : MonoBehaviour
     /// </summary>
     /// <param name="startPoint"></param>
     /// <param name="endPoint"></param>
-    /// <param name="normalizedRadius"></param>
+    /// <param name="turnFraction"></param>
     /// <param name="normalizedTime"></param>
     /// <returns></returns>
-    Vector3 GetCircularPointAtTime(Vector2 startPoint, Vector2 endPoint, float normalizedRadius, float normalizedTime)
+    Vector3 GetCircularPointAtTime(Vector2 startPoint, Vector2 endPoint, float turnFraction, float normalizedTime)
     {
-        Vector3 endPointV3 = (Vector3)(endPoint - startPoint + startPoint);
-        // normalizedRadius is the fraction of a full turn covered: 1 sweeps 2π across time 0 to 1,
+        Vector3 endPointV3 = endPoint - startPoint + startPoint;
+        // turnFraction is the fraction of a full turn covered: 1 sweeps 2π across time 0 to 1,
         // 0.5 only half a circle.
-        float theta = 360f * normalizedRadius * normalizedTime * (2f * Mathf.PI / 360f);
+        float theta = 360f * turnFraction * normalizedTime * (2f * Mathf.PI / 360f);
 
 
 

@@ -125,30 +125,30 @@ public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalMa
             case 0:
                 for (int i = 0; i < gunDatas.Count; i++)
                 {
-                    UI_Arsenal_ItemUI itema = GetItemUI(i);
+                    UI_Arsenal_ItemUI itemUI = GetItemUI(i);
                     ItemData tempItemData = gunDatas[i];
                     // Rebuilds itemInfo from the prefab each time, so unlock state and price
                     // reflect what the prefab loads now.
                     tempItemData.InitItemInfo();
-                    itema.SetItemData(tempItemData, i);
+                    itemUI.SetItemData(tempItemData, i);
                 }
                 break;
             case 1:
                 for (int i = 0; i < redDotDatas.Count; i++)
                 {
-                    UI_Arsenal_ItemUI itema = GetItemUI(i);
+                    UI_Arsenal_ItemUI itemUI = GetItemUI(i);
                     ItemData tempItemData = redDotDatas[i];
                     tempItemData.InitItemInfo();
-                    itema.SetItemData(tempItemData, i);
+                    itemUI.SetItemData(tempItemData, i);
                 }
                 break;
             case 2:
                 for (int i = 0; i < bulletDatas.Count; i++)
                 {
-                    UI_Arsenal_ItemUI itema = GetItemUI(i);
+                    UI_Arsenal_ItemUI itemUI = GetItemUI(i);
                     ItemData tempItemData = bulletDatas[i];
                     tempItemData.InitItemInfo();
-                    itema.SetItemData(tempItemData, i);
+                    itemUI.SetItemData(tempItemData, i);
                 }
                 break;
         }
@@ -254,8 +254,7 @@ public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalMa
             // transform.
             curShowModel.transform.localPosition = Vector3.zero;
 
-            Vector3 eulerAngles = Vector3.zero;
-            curShowModel.transform.localEulerAngles = eulerAngles;
+            curShowModel.transform.localEulerAngles = Vector3.zero;
         }
         ShowCurrentButton();
     }

@@ -119,20 +119,20 @@ public class UI_ButtonTabGroup : LayoutGroup
 
     void HideUI()
     {
-        if (Cyvotor_ComponentSingletonObject<UI_GameLevelListUI>.instance != null)
-            Cyvotor_ComponentSingletonObject<UI_GameLevelListUI>.instance.Hide();
+        if (UI_GameLevelListUI.instance != null)
+            UI_GameLevelListUI.instance.Hide();
        
-        if (Cyvotor_ComponentSingletonObject<UI_HuntUI>.instance != null)
-            Cyvotor_ComponentSingletonObject<UI_HuntUI>.instance.Hide();
+        if (UI_HuntUI.instance != null)
+            UI_HuntUI.instance.Hide();
        
-        if (Cyvotor_ComponentSingletonObject<UI_BattleUI>.instance != null)
-            Cyvotor_ComponentSingletonObject<UI_BattleUI>.instance.Hide();
+        if (UI_BattleUI.instance != null)
+            UI_BattleUI.instance.Hide();
         
-        if (Cyvotor_ComponentSingletonObject<UI_ArsenalManagerUI>.instance != null)
-            Cyvotor_ComponentSingletonObject<UI_ArsenalManagerUI>.instance.Hide();
+        if (UI_ArsenalManagerUI.instance != null)
+            UI_ArsenalManagerUI.instance.Hide();
         
-        if (Cyvotor_ComponentSingletonObject<UI_StoreManagerUI>.instance != null)
-            Cyvotor_ComponentSingletonObject<UI_StoreManagerUI>.instance.Hide();
+        if (UI_StoreManagerUI.instance != null)
+            UI_StoreManagerUI.instance.Hide();
         
     }
 
@@ -146,33 +146,33 @@ public class UI_ButtonTabGroup : LayoutGroup
         {
             case UI_ButtonTab.UIType.GameLevel :
                 if(isShow)
-                    Cyvotor_ComponentSingletonObject<UI_GameLevelListUI>.instance.Show();
+                    UI_GameLevelListUI.instance.Show();
                 else
-                    Cyvotor_ComponentSingletonObject<UI_GameLevelListUI>.instance.Hide();
+                    UI_GameLevelListUI.instance.Hide();
                 break;
             case UI_ButtonTab.UIType.Hunt :
                 if(isShow)
-                    Cyvotor_ComponentSingletonObject<UI_HuntUI>.instance.Show();
+                    UI_HuntUI.instance.Show();
                 else
-                    Cyvotor_ComponentSingletonObject<UI_HuntUI>.instance.Hide();
+                    UI_HuntUI.instance.Hide();
                 break;
             case UI_ButtonTab.UIType.Battle :
                 if(isShow)
-                    Cyvotor_ComponentSingletonObject<UI_BattleUI>.instance.Show();
+                    UI_BattleUI.instance.Show();
                 else
-                    Cyvotor_ComponentSingletonObject<UI_BattleUI>.instance.Hide();
+                    UI_BattleUI.instance.Hide();
                 break;
             case UI_ButtonTab.UIType.Arsenal :
                 if(isShow)
-                    Cyvotor_ComponentSingletonObject<UI_ArsenalManagerUI>.instance.Show();
+                    UI_ArsenalManagerUI.instance.Show();
                 else
-                    Cyvotor_ComponentSingletonObject<UI_ArsenalManagerUI>.instance.Hide();
+                    UI_ArsenalManagerUI.instance.Hide();
                 break;
             case UI_ButtonTab.UIType.Store :
                 if(isShow)
-                    Cyvotor_ComponentSingletonObject<UI_StoreManagerUI>.instance.Show();
+                    UI_StoreManagerUI.instance.Show();
                 else
-                    Cyvotor_ComponentSingletonObject<UI_StoreManagerUI>.instance.Hide();
+                    UI_StoreManagerUI.instance.Hide();
                 break;
         }
     }

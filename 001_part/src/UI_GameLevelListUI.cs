@@ -182,7 +182,7 @@ public class UI_GameLevelListUI : Cyvotor_ComponentSingletonObject<UI_GameLevelL
         }
         else
         {
-            Cyvotor_ComponentSingletonObject<UI_NoInternetUI>.instance.Show(); 
+            UI_NoInternetUI.instance.Show(); 
         }
         
     }

@@ -23,14 +23,14 @@ public class UI_GameOperating_ButtonUI : MonoBehaviour, IBeginDragHandler, IDrag
         if(isDrag)
         {
             // Each drag delta is applied once, so the view rests while the finger does.
-            Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.RotateView(rotateSpeed);
+            ShootingPlayerController.instance.RotateView(rotateSpeed);
             rotateSpeed = Vector2.zero;
         }
     }
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-        Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.StartRotateView();
+        ShootingPlayerController.instance.StartRotateView();
         inputPosition = eventData.position;
         isDrag = true;
     }
@@ -49,21 +49,21 @@ public class UI_GameOperating_ButtonUI : MonoBehaviour, IBeginDragHandler, IDrag
 
     void aimButton_OnClick(GameObject go)
     {
-        if(Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Wait)
+        if(ShootingPlayerController.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Wait)
         {
-            Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.Aim();
+            ShootingPlayerController.instance.Aim();
             Debug.Log("Aim");
         }
-        else if (Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim)
+        else if (ShootingPlayerController.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim)
         {
-            Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.CancelAim();
+            ShootingPlayerController.instance.CancelAim();
             Debug.Log("CancelAim");
         }
     }
 
     void fireButton_OnClick(GameObject go)
     {
-        Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.Fire();
+        ShootingPlayerController.instance.Fire();
         Debug.Log("Fire");
     }
 }

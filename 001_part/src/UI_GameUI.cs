@@ -192,7 +192,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                 {
                     hitScoreText.text = "X" + data.ring;
                     // Only score-goal levels show the GiveWind tutor, and only on a hit.
-                    UI_TutorUI.instance.ShowTutor((int)TutorData.TutorType.GiveWind, default(Vector3));
+                    UI_TutorUI.instance.ShowTutor((int)TutorData.TutorType.GiveWind, Vector3.zero);
                     Global.HittingCount++;
                     Global.ScoreCount += data.ring;
                 }

@@ -27,10 +27,10 @@ public class UI_Game_BattleUI : MonoBehaviour
     {
         // Without a GameController no events are hooked, but Update still reads the controller
         // every frame.
-        if (Cyvotor_ComponentSingletonObject<GameController>.instance == null)
+        if (GameController.instance == null)
             return;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onBattleRoundUpdate += OnRoundUpdate;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onPlayerChange += OnPlayerChanger;
+        GameController.instance.onBattleRoundUpdate += OnRoundUpdate;
+        GameController.instance.onPlayerChange += OnPlayerChanger;
         if (GameController.mPlayer != null)
         {
             mPlayerUI.playerNameText.text = "Me";
@@ -43,11 +43,11 @@ public class UI_Game_BattleUI : MonoBehaviour
 
     void Update()
     {
-        // Each set uses two shots, one per player, so setPC counts sets started; the text shows
+        // Each set uses two shots, one per player, so currentSet counts sets started; the text shows
         // sets left out of 6. With setFireCount 3 it shows 4.
-        int setPC = (int)(Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.setFireCount / 2f) + 1;
-        setText.text = (6 - setPC).ToString();
-        ShootingPlayer.RoundData mData = GameController.mPlayer.GetRoundData(Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.roundCount);
+        int currentSet = (int)(GameController.instance.gamingData.setFireCount / 2f) + 1;
+        setText.text = (6 - currentSet).ToString();
+        ShootingPlayer.RoundData mData = GameController.mPlayer.GetRoundData(GameController.instance.gamingData.roundCount);
         int mScore = 0;
         if (mData != null)
         {
@@ -55,7 +55,7 @@ public class UI_Game_BattleUI : MonoBehaviour
             mPlayerUI.scoreText.text = mScore.ToString();
         }
 
-        ShootingPlayer.RoundData oData = GameController.oPlayer.GetRoundData(Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.roundCount);
+        ShootingPlayer.RoundData oData = GameController.oPlayer.GetRoundData(GameController.instance.gamingData.roundCount);
         int oScore = 0;
         if (oData != null)
         {
@@ -73,7 +73,7 @@ public class UI_Game_BattleUI : MonoBehaviour
             mPlayerUI.transform.SetSiblingIndex(0);
         }
 
-        if (GameController.mPlayer == Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.currentPlayer)
+        if (GameController.mPlayer == GameController.instance.gamingData.currentPlayer)
         {
             currentPlayerFlash.position = mPlayerUI.transform.position;
         }

@@ -55,7 +55,7 @@ public class UI_HuntUI : Cyvotor_ComponentSingletonObject<UI_HuntUI>
 
         for (int i = 0; i < levelManager.groupCount; i++)
         {
-            GameLevelGroup level = levelManager.GetGroup(i);
+            GameLevelGroup group = levelManager.GetGroup(i);
 
             // Group items are created only when more groups exist than before and are reused on
             // later Show calls.
@@ -70,9 +70,9 @@ public class UI_HuntUI : Cyvotor_ComponentSingletonObject<UI_HuntUI>
 
             groupUIs[i].SetGroupID(i);
 
-            for (int j = 0; j < level.levelCount; j++)
+            for (int j = 0; j < group.levelCount; j++)
             {
-                GameLevel info = level.GetLevel(j);
+                GameLevel info = group.GetLevel(j);
                 info.LoadData();
                 // The last unlocked level across all groups becomes the selection, with its group.
                 // If none are unlocked, the first level visited stays selected.

@@ -323,7 +323,7 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
         GameController.instance.gamingData.setFireCount = 10;
         GameController.instance.gameStatus = GameController.GameStatus.Gaming;
 
-        ((Behaviour)ShootingPlayerController.instance).enabled = true;
+        ShootingPlayerController.instance.enabled = true;
         ShootingPlayerController.instance.ResetPlayer();
         UI_GameUI.instance.Show();
 

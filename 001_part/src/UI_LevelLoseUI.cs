@@ -120,7 +120,7 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
         GameController.instance.gamingData.fireCount--;
         GameController.instance.gameStatus = GameController.GameStatus.Gaming;
 
-        ((Behaviour)ShootingPlayerController.instance).enabled = true;
+        ShootingPlayerController.instance.enabled = true;
         ShootingPlayerController.instance.ResetPlayer();
         UI_GameUI.instance.Show();
 

@@ -51,8 +51,8 @@ public class UI_PlayerStatUI : Cyvotor_ComponentSingletonObject<UI_PlayerStatUI>
         _accuracyFire.text = Global.AccuracyShoot + "%";
         
         //Скорость стрельбы
-        float crash = Global.ShootCount > 0 ? Global.AimingTime / Global.ShootCount : 0f;
-        _rateFire.text = $"{crash:F1}";
+        float aimingTimePerShot = Global.ShootCount > 0 ? Global.AimingTime / Global.ShootCount : 0f;
+        _rateFire.text = $"{aimingTimePerShot:F1}";
 
         _bullets.text = Global.ShootCount.ToString();
         _murders.text = Global.KillCount.ToString();

@@ -39,45 +39,45 @@ public class UI_ShowGameInfo : MonoBehaviour
 	{
 		// With no GameController present nothing is written, so the text keeps its previous
 		// content.
-		if (Cyvotor_ComponentSingletonObject<GameController>.instance == null)
+		if (GameController.instance == null)
 			return;
 		switch (infoType) {
 		case InfoType.Bullet:
 				// Shots left: bulletLimit 20 with fireCount 5 shows "15".
-				text.text = (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.bulletLimit - Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.fireCount).ToString();				
+				text.text = (GameController.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount).ToString();				
 			break;
 		case InfoType.Score:
-				text.text = (Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameScore).ToString();
+				text.text = (GameController.instance.gamingData.gameScore).ToString();
 			break;
 		case InfoType.BestScore:
-				text.text = (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.bestScore).ToString();
+				text.text = (GameController.instance.gameLevel.bestScore).ToString();
 			break;
 		case InfoType.RoundLeft:
-				text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.roundLeft.ToString();
+				text.text = GameController.instance.gamingData.roundLeft.ToString();
 			break;
 		case InfoType.TimeLeft:
-				text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameTimeLeft.ToString();
+				text.text = GameController.instance.gamingData.gameTimeLeft.ToString();
 			break;
 		case InfoType.TimeFloatLeft:
 				// Two decimals in the current culture, so 3.14159 shows "3.14".
-				text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameTimeFloatLeft.ToString("0.00");
+				text.text = GameController.instance.gamingData.gameTimeFloatLeft.ToString("0.00");
 			break;
 		case InfoType.RewardCoin:
-			text.text = string.Empty + Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.rewardCoin.ToString ();
+			text.text = string.Empty + GameController.instance.gamingData.rewardCoin.ToString ();
 			break;
 		case InfoType.KillInfo:
 			string kill = string.Empty;
 				// The organ name is prefixed only for a fixed-organ goal; otherwise the text reads
 				// like "Kill:2/5".
-				if (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.killGoalData.isFixedOrgan) {
-					kill = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.killGoalData.fixedOrgan.ToString ();
+				if (GameController.instance.gameLevel.killGoalData.isFixedOrgan) {
+					kill = GameController.instance.gameLevel.killGoalData.fixedOrgan.ToString ();
 					kill += " ";
 				}
 
-				text.text = kill + "Kill:" + Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.curKillCout + "/" + Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.maxKillCount;
+				text.text = kill + "Kill:" + GameController.instance.gamingData.curKillCout + "/" + GameController.instance.gamingData.maxKillCount;
 			break;
 		case InfoType.RewardExp:
-			text.text = string.Empty + Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.rewardExp;
+			text.text = string.Empty + GameController.instance.gamingData.rewardExp;
 			break;
 
 		}

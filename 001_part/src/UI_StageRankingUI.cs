@@ -47,7 +47,7 @@ public class UI_StageRankingUI : MonoBehaviour
 				int length = itemUIs.Count > rankingDatas.Length ? itemUIs.Count : rankingDatas.Length;
 				for (int i = 0; i < length; i++) {
 						if (i >= itemUIs.Count) {
-								GameObject go = GameObject.Instantiate (itemUI.gameObject, itemRoot) as GameObject;
+								GameObject go = GameObject.Instantiate (itemUI.gameObject, itemRoot);
 								UI_StageRanking_ItemUI curUI = go.GetComponent<UI_StageRanking_ItemUI> ();
 								itemUIs.Add (curUI);
 						}

@@ -49,7 +49,7 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
 
 		for (int i = 0; i < itemManager.coinDatas.itemCount; i++) {
 			StoreItemData item = itemManager.coinDatas.GetItemData (i);
-			GameObject go = GameObject.Instantiate (itemUI.gameObject, coinUIRoot) as GameObject;
+			GameObject go = GameObject.Instantiate (itemUI.gameObject, coinUIRoot);
 			UI_Store_ItemUI uiItem = go.GetComponent<UI_Store_ItemUI> ();
 			uiItem.SetData (item);
 			uiItem.SetNewListener (ItemUI_OnClick);
@@ -59,7 +59,7 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
 		boosterItems = new UI_Store_ItemUI[itemManager.gameBoosterDatas.itemCount];
 		for (int i = 0; i < itemManager.gameBoosterDatas.itemCount; i++) {
 			StoreItemData item = itemManager.gameBoosterDatas.GetItemData (i);
-			GameObject go = GameObject.Instantiate (itemUI.gameObject, boosterUIRoot) as GameObject;
+			GameObject go = GameObject.Instantiate (itemUI.gameObject, boosterUIRoot);
 			UI_Store_ItemUI uiItem = go.GetComponent<UI_Store_ItemUI> ();
 			uiItem.SetData (item);
 			uiItem.SetNewListener (ItemUI_OnClick);
@@ -70,8 +70,8 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
     private void ItemUI_OnClick(GameObject go)
     {
         // Searches parents because the clicked object may be a child of the row.
-        UI_Store_ItemUI uIItem = go.GetComponentInParent<UI_Store_ItemUI>();
-        StoreItemData data = uIItem.getData;
+        UI_Store_ItemUI itemUI = go.GetComponentInParent<UI_Store_ItemUI>();
+        StoreItemData data = itemUI.getData;
         switch (data.buyType)
         {
             case StoreItemData.StoreItemBuyType.Coin:
@@ -81,12 +81,12 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
                 {
                     PlayerDataManager.inter.gold -= data.price;
                     data.booster.ChangeCount(data.count);
-                    Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show(_localization.Get("GameTips.PurchaseSuccess"));
+                    UI_TipsUI.instance.Show(_localization.Get("GameTips.PurchaseSuccess"));
                 }
                 else
                 {
                     // Show tips  coin not enough
-                    Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show(_localization.Get("GameTips.YourCoin"));
+                    UI_TipsUI.instance.Show(_localization.Get("GameTips.YourCoin"));
 
                 }
 
@@ -116,9 +116,9 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
         }
     }
 
-    private void OnShowResult(Result obj)
+    private void OnShowResult(Result result)
     {
-        switch (obj)
+        switch (result)
         {
             // Only a finished video grants coins and sends the impression event. Other results
             // grant nothing.
@@ -137,9 +137,9 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
 	{
 		if (isSuccess) {
 			PlayerDataManager.inter.gold += iapStoreData.count;
-			Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show (_localization.Get("GameTips.SuccessfulPurchase"));
+			UI_TipsUI.instance.Show (_localization.Get("GameTips.SuccessfulPurchase"));
 		} else {
-			Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show (_localization.Get("GameTips.FailedPurchase"));
+			UI_TipsUI.instance.Show (_localization.Get("GameTips.FailedPurchase"));
 		}
 	}
 
@@ -149,7 +149,7 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
 		// Credits the item stored at click time, not the goods argument, so a later click before
 		// completion changes the amount.
 		PlayerDataManager.inter.gold += iapStoreData.count;
-		Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show(_localization.Get("GameTips.SuccessfulPurchase"));
+		UI_TipsUI.instance.Show(_localization.Get("GameTips.SuccessfulPurchase"));
 	}
 
 	/// <summary>

@@ -109,9 +109,9 @@ public class UI_TutorUI : Cyvotor_ComponentSingletonObject<UI_TutorUI>
         _handObject.SetActive(false);
 	}
 
-    public bool IsTutorDone(int num)
+    public bool IsTutorDone(int number)
     {
         // True once the step has been displayed, whether or not it was read to the end.
-        return PlayerPrefs.HasKey("TutorID:" + num + " is done");
+        return PlayerPrefs.HasKey("TutorID:" + number + " is done");
     }
 }
