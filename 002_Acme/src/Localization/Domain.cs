@@ -115,11 +115,11 @@ namespace Acme.Localization
         /// </summary>
         public void Deserialize(StringBuilder builder, string path)
         {
-            using (var domensEnumerator = Domains.GetEnumerator())
+            using (var domainEnumerator = Domains.GetEnumerator())
             {
-                while (domensEnumerator.MoveNext())
+                while (domainEnumerator.MoveNext())
                 {
-                    domensEnumerator.Current.Deserialize(builder, $"{path}{domensEnumerator.Current.Name}.");
+                    domainEnumerator.Current.Deserialize(builder, $"{path}{domainEnumerator.Current.Name}.");
                 }
             }
 

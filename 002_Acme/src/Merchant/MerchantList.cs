@@ -20,7 +20,7 @@ namespace Acme.Merchant
 
         public string[] Uids
         {
-            get { return _list.Select(purchase => purchase.Uid).ToArray(); }
+            get { return _list.Select(item => item.Uid).ToArray(); }
         }
 
         public List<T> All

@@ -4,14 +4,14 @@ namespace Acme.Utils
 {
     public static class GameObjectHelper
     {
-        public static void Add(this GameObject parent, GameObject children)
+        public static void Add(this GameObject parent, GameObject child)
         {
-            var trans = children.transform;
+            var trans = child.transform;
             trans.parent = parent.transform;
             trans.localPosition = Vector3.zero;
             trans.localRotation = Quaternion.identity;
             trans.localScale = Vector3.one;
-            children.layer = parent.layer;
+            child.layer = parent.layer;
         }
     }
 }

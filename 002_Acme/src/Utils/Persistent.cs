@@ -21,22 +21,20 @@ namespace Acme.Utils
 
         public static T Get<T>() where T : Component
         {
-            var socialized = _instance.gameObject.GetComponent<T>();
-            return socialized;
+            return _instance.gameObject.GetComponent<T>();
         }
 
         public static T Add<T>() where T : Component
         {
-            var socialized = _instance.gameObject.AddComponent<T>();
-            return socialized;
+            return _instance.gameObject.AddComponent<T>();
         }
 
         public static void Remove<T>() where T : Component
         {
-            var socialized = _instance.GetComponent<T>();
-            if (socialized != null)
+            var component = _instance.GetComponent<T>();
+            if (component != null)
             {
-                DestroyImmediate(socialized);
+                DestroyImmediate(component);
             }
         }
     }
